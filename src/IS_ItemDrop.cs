@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class IS_ItemDrop : MonoBehaviour {
+    
+    public int itemID;
+
+	void Start () {
+        
+    }
+
+    void Update()
+    {
+
+    }
+
+    public void UpdateGraphics() {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class IS_ItemPlace_CraftingNeed : IS_ItemPlace {
+
+    public override void OnMouseClickLeftIndividualDeeper()
+    {
+        
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class UnitDrop
+{
+	public UnityEngine.GameObject drop;
+	public float weight;
+}

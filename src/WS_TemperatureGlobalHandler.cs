@@ -1,0 +1,56 @@
+/*
+ * Empties the receiver and source lists on Start and calls SetTemperatures, which has no body,
+ * every frame. CalcTemperature returns the heat a source adds to a receiver, which is zero unless
+ * the source is hotter.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+public class WS_TemperatureGlobalHandler : MonoBehaviour
+{
+    public LayerMask layerMask;
+    public List<WS_TemperatureReceiver> receivers;
+    public List<WS_TemperatureSource> sources;
+
+    public float throughWallTemperatureMultiply = 0.33f;
+    public float efficiency = 0.0001f;
+    // Use this for initialization
+    void Start()
+    {
+        receivers.Clear();
+        sources.Clear();
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        SetTemperatures();
+    }
+
+    public void SetTemperatures()
+    {
+
+
+    }
+
+    public float CalcTemperature(float temperature, float distance, float emissionRate, float currentTemperature)
+    {
+        if (currentTemperature >= temperature)
+        {
+            return 0;
+        }
+
+        temperature -= currentTemperature;
+
+        // Reach is a tenth of the temperature gap and falls off linearly: a gap of 50 reaches 5
+        // units, so at distance 2 distanceMul is 0.6.
+        float tempDiv = temperature / 10;
+        float distanceMul = 1.0f - (distance / tempDiv);
+        if ((distanceMul * temperature * efficiency * emissionRate) > 0)
+        {
+            return distanceMul * temperature * efficiency * emissionRate;
+        }
+        return 0;
+    }
+}
