@@ -51,15 +51,10 @@ public class DS_Player : DS_DamageReceiver {
 
     public DS_OuchEffect ouchEffect;
 
-    // Use this for initialization
-    void Start ()
-    {
-        lineOfSight();
-    }
-
     public override void IndividualStart()
     {
         previousHealth = health;
+        lineOfSight();
     }
 
     // Update is called once per frame
@@ -101,6 +96,8 @@ public class DS_Player : DS_DamageReceiver {
 
         hydrationBar.sizeDelta = new Vector2(hydration, 32 / barSizeMult);
         hydrationText.text = ((int)hydration).ToString();
+
+        temperatureText.text = ((int)temperatureReceiver.currentTemperature).ToString() + " °C";
         #endregion
     }
 

@@ -125,9 +125,12 @@ public class MS_Ladder : MonoBehaviour
             hangOffsetZ -= movX * sideClimbSpeed * Time.deltaTime;
         }
 
-         // Only upward input is handled; negative Vertical leaves hangOffsetY unchanged.
          if (Input.GetAxis("Vertical") > 0)                           //hangOffset refers to the offset I'm using for the position of the player when it's hanging
         {   hangOffsetY += climbSpeed * Time.deltaTime;
+        }
+        if (Input.GetAxis("Vertical") < 0)
+        {
+            hangOffsetY -= climbSpeed * Time.deltaTime;
         }
         // The offsets are subtracted on x and z and added on y, always from the captured point
         // rather than from last frame's position.

@@ -1,8 +1,12 @@
 /*
- * Exposes public fields to the Inspector, including offsets, distances, speeds, the ledge and
- * player transforms, a FirstPersonController, and Vector3 markers with timing values. It also
- * declares methods and trigger callbacks, but all of their bodies are empty, so none of these
- * fields are read or written and the component changes nothing at runtime.
+ * Lets the player grab a ledge, hang from it, move along it and pull up onto it, by writing the
+ * player transform's position each frame, like MS_Ladder. Staying in a trigger that carries
+ * MS_Ledge stores that ledge and sets needToGrab; Raycasting then casts one forward ray per hand,
+ * and when both hit the ledge, StartHanging records the player position and sets isHanging here
+ * and on the controller, which stops gravity. While hanging, InHanging moves the player sideways
+ * along the ledge, and Jump or Vertical up starts PullUp, which carries the player from startMarker
+ * to endMarker at speed and then lets go. Leaving the ledge's trigger lets go too, except
+ * during a pull-up.
  */
 using UnityEngine;
 using UnityStandardAssets.Characters.FirstPerson;
@@ -18,7 +22,8 @@ public class MS_LedgeGrab : MonoBehaviour
     public float pullUpDistance;
     public float startGrabConsiderDistance = 5f;
     /// <summary>
-    /// Two fields share one declaration, defaulting to 2 and 0.5.
+    /// The hands' rays start hangingDistanceY above and hangingDistanceX to each side of the player;
+    /// a pull-up also carries the player hangingDistanceX forward over the ledge.
     /// </summary>
     public float hangingDistanceY = 2f, hangingDistanceX = 0.5f;
     public float speed = 1.0f;
@@ -49,49 +54,127 @@ public class MS_LedgeGrab : MonoBehaviour
     
 
     /// <summary>
-    /// Both float parameters are ignored.
+    /// Casts a forward ray for each hand, rayPosY up and rayPosX to the left and to the right, and
+    /// starts hanging when both hit the ledge within startGrabConsiderDistance.
     /// </summary>
     public void Raycasting(float rayPosX, float rayPosY)
     {
-        
+        Vector3 fwd = transform.TransformDirection(Vector3.forward);
+        Vector3 rayPos = transform.position + transform.up * rayPosY;
+
+        RaycastHit hitLeft;
+        RaycastHit hitRight;
+        if (Physics.Raycast(rayPos - transform.right * rayPosX, fwd, out hitLeft, startGrabConsiderDistance) && Physics.Raycast(rayPos + transform.right * rayPosX, fwd, out hitRight, startGrabConsiderDistance))
+        {
+            if (hitLeft.transform.gameObject == ledgeTransform.gameObject && hitRight.transform.gameObject == ledgeTransform.gameObject)
+            {
+                StartHanging();
+            }
+        }
     }
    
 
     // Update is called once per frame
     void Update()
     {
-     
+        if (isPullingUp)
+        {
+            distCovered = (Time.time - startTime) * speed;
+            fracJourney = distCovered / journeyLength;
+            playerTransform.position = Vector3.Lerp(startMarker, endMarker, fracJourney);
+            if (fracJourney >= 1)
+            {
+                StopHanging();
+            }
+        }
+        else if (isHanging)
+        {
+            InHanging();
+
+            if (Input.GetButtonDown("Jump") || Input.GetAxis("Vertical") > 0)
+            {
+                PullUp();
+            }
+        }
+        else if (needToGrab)
+        {
+            Raycasting(hangingDistanceX, hangingDistanceY);
+        }
     }
 
     public void StartHanging()
     {
-        
+        isHanging = true;
+        controller.isHanging = true;
+        capturedPosition.x = playerTransform.position.x;        //Capture the position of the transform
+        capturedPosition.y = playerTransform.position.y;
+        capturedPosition.z = playerTransform.position.z;
+        hangOffsetX = 0;
+        hangOffsetY = 0;
+        hangOffsetZ = 0;
     }
 
 
     public void InHanging()
     {
-      
+        // Yaw of the ledge relative to this object, as in MS_Ladder.InClimbing.
+        float ledgeRot = ledgeTransform.rotation.eulerAngles.y - transform.rotation.eulerAngles.y;
+        movX = Mathf.Sin(Mathf.Deg2Rad * ledgeRot);
+        movZ = Mathf.Sin(Mathf.Deg2Rad * (90f - ledgeRot));
+
+        if (Input.GetAxis("Horizontal") < 0)
+        {
+            hangOffsetX -= movZ * sideClimbSpeed * Time.deltaTime;
+            hangOffsetZ += movX * sideClimbSpeed * Time.deltaTime;
+        }
+        if (Input.GetAxis("Horizontal") > 0)
+        {
+            hangOffsetX += movZ * sideClimbSpeed * Time.deltaTime;
+            hangOffsetZ -= movX * sideClimbSpeed * Time.deltaTime;
+        }
+
+        Vector3 v = new Vector3(capturedPosition.x, capturedPosition.y, capturedPosition.z);
+        v.y = capturedPosition.y + hangOffsetY;
+        v.x = capturedPosition.x - hangOffsetX;
+        v.z = capturedPosition.z - hangOffsetZ;
+        playerTransform.position = v;
     }
 
     public void PullUp()
     {                          
-        
+        isPullingUp = true;
+        startMarker = playerTransform.position;
+        endMarker = startMarker + Vector3.up * pullUpDistance + transform.TransformDirection(Vector3.forward) * hangingDistanceX;
+        startTime = Time.time;
+        journeyLength = Vector3.Distance(startMarker, endMarker);
     }
 
     public void StopHanging()
     {
-      
+        isHanging = false;
+        isPullingUp = false;
+        controller.isHanging = false;
     }
 
 
     private void OnTriggerStay(Collider other)
     {
-        
+        if (other.GetComponent<MS_Ledge>() != null)
+        {
+            ledgeTransform = other.transform;
+            needToGrab = true;
+        }
     }
 
     private void OnTriggerExit(Collider other)
     {
-        
+        if (other.GetComponent<MS_Ledge>() != null)
+        {
+            needToGrab = false;
+            if (!isPullingUp)
+            {
+                StopHanging();
+            }
+        }
     }
 }

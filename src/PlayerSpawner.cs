@@ -140,6 +140,12 @@ public class PlayerSpawner : MonoBehaviour
 
     private void OnDrawGizmos()
     {
-
+        if (drawGizmo)
+        {
+            Gizmos.color = gizmoColorFill;
+            Gizmos.DrawMesh(gizmoMesh, transform.position, transform.rotation, transform.localScale);
+            Gizmos.color = gizmoColor;
+            Gizmos.DrawWireMesh(gizmoMesh, transform.position, transform.rotation, transform.localScale);
+        }
     }
 }

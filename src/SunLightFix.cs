@@ -1,6 +1,7 @@
 /*
  * Eases the sun light's shadow strength and intensity, and the scene ambient intensity, between
- * day and night values, and blends fog colour toward night. The phase comes from comparing the
+ * day and night values, blends fog colour between dayFogColor and nightFogColor, and hides the moon
+ * (mesic) when day begins and shows it when night begins. The phase comes from comparing the
  * day-night cycle's currentTime with fogDayStart and fogDayEnd. isNight and isNightFog remember
  * the last phase, so each lerp timer restarts at zero when the phase changes. Every frame adds
  * deltaTime, and Mathf.Lerp clamps the factor at 1.
@@ -43,8 +44,6 @@ public class SunLightFix : MonoBehaviour
             {
                 lerpTime_shadow = 0;
                 lerpTime_intensity = 0;
-                // The mesic object is hidden when day begins, and this script never shows it
-                // again.
                 mesic.gameObject.SetActive(false);
             }
 
@@ -64,6 +63,7 @@ public class SunLightFix : MonoBehaviour
             {
                 lerpTime_shadow = 0;
                 lerpTime_intensity = 0;
+                mesic.gameObject.SetActive(true);
             }
 
             lerpTime_shadow += Time.deltaTime;
@@ -86,7 +86,7 @@ public class SunLightFix : MonoBehaviour
             lerpTime_fog += Time.deltaTime * lerpSpeedMultiplierFog;
             isNightFog = false;
 
-           
+            RenderSettings.fogColor = Color.Lerp(nightFogColor, dayFogColor, lerpTime_fog);
         }
         else
         {

@@ -104,10 +104,10 @@ public class UniversalSpawner : MonoBehaviour
     public void TryToSpawn()
     {
         // Both arguments are ints, so the roll is a whole number from 0 to 99; a chance of 30
-        // passes on rolls 0 through 30, which is 31 in 100.
+        // passes on rolls 0 through 29, which is 30 in 100.
         float rand = UnityEngine.Random.Range(0, 100);
 
-        if (rand <= successfulSpawnChance)
+        if (rand < successfulSpawnChance)
         {
             float x = UnityEngine.Random.Range(-maxSpawnDistanceX, maxSpawnDistanceX) + transform.position.x;
             float z = UnityEngine.Random.Range(-maxSpawnDistanceZ, maxSpawnDistanceZ) + transform.position.z;
@@ -153,6 +153,15 @@ public class UniversalSpawner : MonoBehaviour
 
     private void OnDrawGizmos()
     {
-        
+        Gizmos.color = gizmoColorFill;
+        Gizmos.DrawMesh(gizmoMesh, transform.position, transform.rotation, transform.localScale);
+        Gizmos.color = gizmoColor;
+        Gizmos.DrawWireMesh(gizmoMesh, transform.position, transform.rotation, transform.localScale);
+
+        if (showActiveDistance)
+        {
+            Gizmos.color = activeDistanceColorFill;
+            Gizmos.DrawSphere(transform.position, activeDistance);
+        }
     }
 }

@@ -1,7 +1,8 @@
 /*
- * Empties the receiver and source lists on Start and calls SetTemperatures, which has no body,
- * every frame. CalcTemperature returns the heat a source adds to a receiver, which is zero unless
- * the source is hotter.
+ * Fills the receiver and source lists on Start with the scene's active ones, and every frame
+ * SetTemperatures adds to each receiver the heat of each source, times throughWallTemperatureMultiply
+ * when something in layerMask lies between them. CalcTemperature returns the heat a source adds to a
+ * receiver, which is zero unless the source is hotter.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,6 +21,8 @@ public class WS_TemperatureGlobalHandler : MonoBehaviour
         receivers.Clear();
         sources.Clear();
 
+        receivers.AddRange(FindObjectsOfType<WS_TemperatureReceiver>());
+        sources.AddRange(FindObjectsOfType<WS_TemperatureSource>());
     }
 
     // Update is called once per frame
@@ -30,8 +33,26 @@ public class WS_TemperatureGlobalHandler : MonoBehaviour
 
     public void SetTemperatures()
     {
+        for (int r = 0; r < receivers.Count; r++)
+        {
+            for (int s = 0; s < sources.Count; s++)
+            {
+                Vector3 direction = receivers[r].transform.position - sources[s].transform.position;
+                float distance = direction.magnitude;
+                float temperature = CalcTemperature(sources[s].temperature, distance, sources[s].emissionRate, receivers[r].currentTemperature);
 
+                RaycastHit hit;
+                if (Physics.Raycast(sources[s].transform.position, direction, out hit, distance, layerMask))
+                {
+                    if (hit.transform != receivers[r].transform) //The receiver's own collider is not a wall.
+                    {
+                        temperature *= throughWallTemperatureMultiply;
+                    }
+                }
 
+                receivers[r].currentTemperature += temperature;
+            }
+        }
     }
 
     public float CalcTemperature(float temperature, float distance, float emissionRate, float currentTemperature)
