@@ -10,7 +10,7 @@ using UnityEngine.UI;
 // The typed commands of the example: one a line (see README).
 public static class Commands
 {
-    const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+    const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
     public static void Run(TextReader input)
@@ -121,7 +121,7 @@ public static class Commands
     {
         GameObject go = Find(objName, false);
         if (go == null) return;
-        Component c = go.GetComponents<Component>().FirstOrDefault(k => k.GetType().Name == compName);
+        object c = compName == "GameObject" ? go : go.GetComponents<Component>().FirstOrDefault(k => k.GetType().Name == compName);
         if (c == null) { EngineHost.Log("error: " + objName + " has no " + compName); return; }
         for (Type t = c.GetType(); t != null; t = t.BaseType)
         {

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,13 +7,14 @@ using static SceneKit;
 // Military_NewGame): the game's systems and a small test ground around the player's start.
 // Ground top at y = 0; the player starts near the origin facing north (+z). Yaw (Mouse X) to reach:
 //   0   north: ItemTable with three item drops (walk up to it)      180 south: LedgeWall (jump at it)
-//   90  east:  Campfire (x 6), Wall, ThermometerBehindWall (x 9)    270 west:  Zombie (x -15)
+//   90  east:  Campfire (x 6), Wall, ThermometerBehindWall (x 9)    270 west:  Zombie (-15, 0),
+//       Ghoul (-15, -6: half damage), ShieldedZombie (-15, 6) with a Shield in its reach
 //   45  NE:    Water (10, 10), further Sign (30, 30)                135 SE:    Sand (10, -10)
 //   225 SW:    ItemSpawner (-15, -15)                               315 NW:    Ladder (-10, 10)
 //   Dummy with a FallingCrate at (-4, 8); a pushable Crate at (4, 8); Thermometer at (6, 3);
 //   Thermostat (self-regulating) at (20, -20).
 // The player's system is the prefab from WorldPlayer. When a save is being restored (newGame 0)
-// the things IS_Gameplay restores (item drops, the campfire, the enemy) are left out.
+// the things IS_Gameplay restores (the player, item drops, the campfire, the enemy) are left out.
 public static class WorldScene
 {
     const int IgnoreRaycast = WorldPlayer.IgnoreRaycast, GroundLayer = WorldPlayer.GroundLayer, WallLayer = WorldPlayer.WallLayer;
@@ -25,16 +25,20 @@ public static class WorldScene
 
         // first, so that its Awake hides the scene's player before that player's scripts wake
         IS_Gameplay gameplay = Obj("Gameplay").AddComponent<IS_Gameplay>();
+        // a shield in a zombie's reach: before the player, so an attack meets it before the player
+        GameObject shield = Box("Shield", new Vector3(-15f, 1f, 4.75f), new Vector3(1.5f, 2f, 0.3f));
+        shield.tag = "Shield";
 
         List<itemUnit> items = Items();
         GameObject playerPrefab = WorldPlayer.Build(items);
-        GameObject player = Place(playerPrefab, "PlayerSystem", Vector3.zero);
-        GameObject zombie = Zombie();
+        // a load hides the scene's player and makes its own from the prefab: then a stand-in will do
+        GameObject player = restoring ? Obj("PlayerSystem") : Place(playerPrefab, "PlayerSystem", Vector3.zero);
+        GameObject zombie = Zombie("Zombie", 0, 0), ghoul = Zombie("Ghoul", 1, 1);
         GameObject campfire = Campfire();
 
         gameplay.hrac = player;
         gameplay.playersPrefabs = new List<GameObject> { playerPrefab };
-        gameplay.aisPrefabs = new List<GameObject> { zombie };
+        gameplay.aisPrefabs = new List<GameObject> { zombie, ghoul };
         gameplay.itemDropPrefab = items[1].itemPrefab;
         gameplay.physicalStoragePrefab = campfire;
 
@@ -77,6 +81,8 @@ public static class WorldScene
             IS_ItemsStoragePhysical fire = Place(campfire, "Campfire", new Vector3(6f, 1f, 0f)).GetComponent<IS_ItemsStoragePhysical>();
             fire.itemsIDs = new List<int> { 11, 8, 6, -1, -1, -1, -1, -1, -1 };
             Place(zombie, "Zombie", new Vector3(-15f, 0f, 0f));
+            Place(ghoul, "Ghoul", new Vector3(-15f, 0f, -6f));
+            Place(zombie, "ShieldedZombie", new Vector3(-15f, 0f, 6f));
         }
         Receiver("Thermometer", new Vector3(6f, 1f, 3f));
         Receiver("ThermometerBehindWall", new Vector3(9f, 1f, 0f));
@@ -107,50 +113,53 @@ public static class WorldScene
             ("Water", "A bottle of water: +50 hydration.", 3, 0),
             ("Apple", "Fresh: +35 hunger.", 3, 1),
             ("Ammo", "A box of 30 pistol bullets.", 3, 2),
-            ("EnergyDrink", "Fizzy: +5 hunger.", 3, 3),
+            ("Energy drink", "Fizzy: +5 hunger.", 3, 3),
             ("Medkit", "+40 health.", 3, 4),
             ("Bandage", "+60 health.", 3, 5),
             ("Cheese", "+5 hunger, +10 hydration, +2 health.", 3, 6),
-            ("GreyMystery", "Who knows: +20 or -10 health.", 3, 7),
-            ("DeadChicken", "Raw: +20 hunger, +15 hydration, -5 health.", 3, 8),
+            ("Grey mystery", "Who knows: +20 or -10 health.", 3, 7),
+            ("Dead chicken", "Raw: +20 hunger, +15 hydration, -5 health.", 3, 8),
             ("Pistol", "Clip of 12, 40 damage, 50 m.", 1, 0),
             ("Axe", "Melee: 35 damage.", 2, 0),
             ("Wood", "A crafting material.", -1, 0),
             ("Stone", "A crafting material.", -1, 0),
-            ("WoodenBlock", "Builds a block where you look.", 0, 0),
+            ("Wooden block", "Builds a block where you look.", 0, 0),
         };
         var items = new List<itemUnit>();
         for (int id = 0; id < rows.Length; id++)
         {
             var (title, description, type, unique) = rows[id];
-            GameObject drop = Obj("ItemDrop_" + title);
+            string objectName = title.Replace(" ", "");
+            GameObject drop = Obj("ItemDrop_" + objectName);
             drop.tag = "ItemDrop";
             drop.AddComponent<IS_ItemDrop>().itemID = id;
             drop.AddComponent<Collider>().size = new Vector3(0.5f, 0.5f, 0.5f);
             drop.AddComponent<Rigidbody>().mass = 1f;
             items.Add(new itemUnit {
                 title = title, description = description, texture = Sprite(), itemType = type, whichUnique = unique,
-                itemPrefab = EngineHost.MakePrefab(drop), itemHoldPrefab = EngineHost.MakePrefab(Obj("Hold_" + title)) });
+                itemPrefab = EngineHost.MakePrefab(drop), itemHoldPrefab = EngineHost.MakePrefab(Obj("Hold_" + objectName)) });
         }
         return items;
     }
 
-    static GameObject Zombie()
+    // an enemy standing on its position; damageType 1 hurts the player half as much
+    static GameObject Zombie(string name, int id, int damageType)
     {
-        GameObject go = Obj("Zombie");
+        GameObject go = Obj(name);
         go.tag = "AI";
         Animator animator = go.AddComponent<Animator>();
         AI_Character character = go.AddComponent<AI_Character>();
         character.health = 100f;
         character.damage = 10f;
-        character.damageType = 0;
+        character.damageType = damageType;
+        character.characterID = id;
         DS_Enemy enemy = go.AddComponent<DS_Enemy>();
         enemy.character = character;
         enemy.health = 100f;
         go.AddComponent<Collider>().size = new Vector3(1f, 2f, 1f);
         go.GetComponent<Collider>().center = new Vector3(0f, 1f, 0f);
 
-        GameObject attackGo = Obj("ZombieAttack", go);
+        GameObject attackGo = Obj(name + "Attack", go);
         attackGo.layer = IgnoreRaycast;
         attackGo.transform.localPosition = new Vector3(0f, 1f, 0f);
         Collider reach = attackGo.AddComponent<Collider>();

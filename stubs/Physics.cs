@@ -340,7 +340,12 @@ namespace UnityEngine
                                 new Collision { rigidbody = rb, collider = mine, relativeVelocity = rel },
                                 SendMessageOptions.DontRequireReceiver);
                     }
-                    rb.velocity = Vector3.zero;
+                    // It stops along the push; resting on top, it slides on with some friction.
+                    Vector3 v = rb.velocity;
+                    if (push.x != 0f) v.x = 0f;
+                    if (push.y != 0f) v.y = 0f;
+                    if (push.z != 0f) v.z = 0f;
+                    rb.velocity = push.y > 0f ? new Vector3(v.x * 0.9f, v.y, v.z * 0.9f) : v;
                     if (mine == null) break;
                 }
             }
