@@ -79,7 +79,6 @@ namespace UnityEngine
     {
         [NonSerialized] internal List<Component> components = new List<Component>();
         [NonSerialized] bool selfActive = true;
-        [NonSerialized] internal bool awoken;
         public string tag = "Untagged";
         public int layer;
 
