@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,7 +12,8 @@ public static class StartMenuScene
     {
         GameObject root = Ui("StartMenu", null);
         StartMenuHandler menu = root.AddComponent<StartMenuHandler>();
-        menu.Amazon = false; // true reloads StartMenu_amazon from its own Start, forever
+        // the Amazon store's build (STORE=amazon) ticks it in StartMenu, whose Start then loads StartMenu_amazon
+        menu.Amazon = Application.loadedLevelName == "StartMenu" && Environment.GetEnvironmentVariable("STORE") == "amazon";
         IS_MainMenu mainMenu = root.AddComponent<IS_MainMenu>();
         menu.mainMenuForLoading = mainMenu;
 

@@ -12,7 +12,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime;
-        public static float unscaledDeltaTime;
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
         public static float time { get { return EngineHost.time; } }
@@ -21,37 +20,33 @@ namespace UnityEngine
     // Fed by the host: a pressed button is down for the next frame only; a held one until released.
     public static class Input
     {
-        static readonly HashSet<string> down = new HashSet<string>(), held = new HashSet<string>(), up = new HashSet<string>();
+        static readonly HashSet<string> down = new HashSet<string>(), held = new HashSet<string>();
         static readonly HashSet<string> releaseAfterFrame = new HashSet<string>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static Vector3 mousePosition;
 
         internal static void Press(string name) { Hold(name); releaseAfterFrame.Add(name); }
         internal static void Hold(string name) { down.Add(name); held.Add(name); }
-        internal static void Release(string name) { held.Remove(name); up.Add(name); }
+        internal static void Release(string name) { held.Remove(name); }
 
         internal static void NextFrame()
         {
             down.Clear();
-            up.Clear();
             foreach (string name in releaseAfterFrame) Release(name);
             releaseAfterFrame.Clear();
         }
 
         internal static void Clear()
         {
-            down.Clear(); held.Clear(); up.Clear(); releaseAfterFrame.Clear(); axes.Clear();
+            down.Clear(); held.Clear(); releaseAfterFrame.Clear(); axes.Clear();
             mousePosition = Vector3.zero;
         }
 
         public static bool GetButton(string name) { return held.Contains(name); }
         public static bool GetButtonDown(string name) { return down.Contains(name); }
-        public static bool GetButtonUp(string name) { return up.Contains(name); }
         public static bool GetKey(string name) { return held.Contains(name); }
         public static bool GetKeyDown(string name) { return down.Contains(name); }
-        public static bool GetKeyUp(string name) { return up.Contains(name); }
         public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
-        public static float GetAxisRaw(string name) { return GetAxis(name); }
     }
 
     public static class Screen
@@ -63,7 +58,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { EngineHost.Log(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { EngineHost.Log("Warning: " + message); }
         public static void LogError(object message) { EngineHost.Log("Error: " + message); }
         public static void LogException(Exception e) { EngineHost.Log("Exception: " + e); }
     }
@@ -75,10 +69,8 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { values[key] = value; }
         public static void SetFloat(string key, float value) { values[key] = value; }
-        public static void SetString(string key, string value) { values[key] = value; }
         public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteAll() { values.Clear(); }
         public static void Save() { }
@@ -150,7 +142,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float farClipPlane = 1000f;
-        public float nearClipPlane = 0.3f;
         public float fieldOfView = 60f;
         public bool orthographic;
         public float orthographicSize = 5f;
@@ -186,7 +177,6 @@ namespace UnityEngine
     {
         [NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
     }
 
     public class AudioClip : Object { }
@@ -198,7 +188,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool isPlaying;
         public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip oneShot) { isPlaying = oneShot != null; }
     }
 
@@ -241,7 +230,6 @@ namespace UnityEngine
         public static void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation, Vector3 scale) { Add("Mesh", position, scale); }
         public static void DrawWireMesh(Mesh mesh, Vector3 position, Quaternion rotation, Vector3 scale) { Add("WireMesh", position, scale); }
         public static void DrawSphere(Vector3 center, float radius) { Add("Sphere", center, Vector3.one * radius); }
-        public static void DrawWireSphere(Vector3 center, float radius) { Add("WireSphere", center, Vector3.one * radius); }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
@@ -291,7 +279,6 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        public float minValue;
         public float maxValue = 1f;
         public float value { get; set; }
     }

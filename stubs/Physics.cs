@@ -94,8 +94,7 @@ namespace UnityEngine
                 Vector3 point = Physics.Clamp(bounds.center, other.bounds);   // on the face touched
                 var hit = new ControllerColliderHit
                 {
-                    controller = this, collider = other, normal = normal, point = point,
-                    moveDirection = motion.normalized, moveLength = motion.magnitude
+                    controller = this, collider = other, normal = normal, point = point
                 };
                 gameObject.SendMessage("OnControllerColliderHit", hit, SendMessageOptions.DontRequireReceiver);
             }
@@ -146,8 +145,6 @@ namespace UnityEngine
         public Collider collider;
         public Vector3 point;
         public Vector3 normal;
-        public Vector3 moveDirection;
-        public float moveLength;
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
         public Rigidbody rigidbody => collider.attachedRigidbody;
