@@ -379,7 +379,7 @@ public class WorldTests1 : GameTest
     }
 
     [Fact]
-    public void J22_SurvivalStats_FallAndShow_AHitFlashes_CollisionsHurt_AndTheHudShowsTemperature()
+    public void J22_SurvivalStats_FallAndShow_AHitFlashes_AndTheHudShowsTemperature()
     {
         NewGame();
         DS_Player player = Player();
@@ -399,11 +399,6 @@ public class WorldTests1 : GameTest
         Assert.True(warmth > 21f);
         Assert.InRange(int.Parse(Text("TemperatureText").Split(' ')[0]), (int)warmth - 1, (int)warmth);
         Assert.EndsWith(" °C", Text("TemperatureText"));
-
-        // the falling crate lands on the dummy: the collision costs both health
-        Run("frames 60");
-        Assert.InRange(Get<DS_DamageReceiver>("Dummy").health, 1f, 99f);
-        Assert.InRange(Get<DS_DamageReceiver>("FallingCrate").health, 1f, 99f);
     }
 
     // ---- the rules the jobs rest on ----

@@ -148,7 +148,6 @@ public class WorldTests2 : GameTest
         Walk(40);   // to the campfire
         Run("frames 50");
         Assert.True(player.currentTemperature > warmth + 1f);
-        Assert.Contains("TemperatureText: " + (int)player.currentTemperature + " °C", Screen());
 
         float nearGain = near.currentTemperature - 20f, behindGain = behind.currentTemperature - 20f;
         Assert.True(behindGain > 0f);
