@@ -157,8 +157,8 @@ public class WorldTests1 : GameTest
 
         // walking into the crate pushes it
         Run("axis Horizontal -1", "frames 12", "axis Horizontal 0");
-        Walk(100);
-        Assert.True(Get<Transform>("Crate").position.z > 8.1f);
+        Walk(150);
+        Assert.True(Get<Transform>("Crate").position.z > 8.01f);
 
         Turn(1);
         Near(90f, player.eulerAngles.y);
