@@ -235,8 +235,8 @@ namespace UnityEngine
         internal static void Simulate(float dt)
         {
             Collider[] all = Object.FindObjectsOfType<Collider>();
-            UpdateTriggers(all);
-            UpdateTriggers2D(Object.FindObjectsOfType<Collider2D>());
+            UpdateTriggers(all, triggers, "");
+            UpdateTriggers(Object.FindObjectsOfType<Collider2D>(), triggers2D, "2D");
             UpdateRigidbodies(dt, all);
         }
 
@@ -247,39 +247,39 @@ namespace UnityEngine
             contacts.Clear();
         }
 
-        static void UpdateTriggers(Collider[] all)
+        // Trigger pairs of 3D colliders, or of 2D ones (suffix "2D", overlapping in x and y only).
+        static void UpdateTriggers(Component[] all, HashSet<(object, object)> was, string suffix)
         {
             var now = new HashSet<(object, object)>(PairComparer.Instance);
             for (int i = 0; i < all.Length; i++)
                 for (int j = i + 1; j < all.Length; j++)
                 {
-                    Collider a = all[i], b = all[j];
-                    if (a == null || b == null || !a.enabled || !b.enabled || (!a.isTrigger && !b.isTrigger) || a.gameObject == b.gameObject) continue;
-                    if (!Overlap(a.bounds, b.bounds, false)) continue;
+                    Component a = all[i], b = all[j];
+                    if (a == null || b == null || a.gameObject == b.gameObject) continue;
+                    if (!Shape(a, out bool triggerA, out Bounds boxA) || !Shape(b, out bool triggerB, out Bounds boxB)) continue;
+                    if ((!triggerA && !triggerB) || !Overlap(boxA, boxB, suffix != "")) continue;
                     now.Add((a, b));
-                    if (!triggers.Contains((a, b))) Send2(a, b, "OnTriggerEnter");
-                    if (a != null && b != null) Send2(a, b, "OnTriggerStay");
+                    if (!was.Contains((a, b))) Send2(a, b, "OnTriggerEnter" + suffix);
+                    if (a != null && b != null) Send2(a, b, "OnTriggerStay" + suffix);
                 }
-            EndPairs(triggers, now, "OnTriggerExit");
+            EndPairs(was, now, "OnTriggerExit" + suffix);
         }
 
-        static void UpdateTriggers2D(Collider2D[] all)
+        // Whether the collider is on, with its trigger flag and box.
+        static bool Shape(Component c, out bool trigger, out Bounds box)
         {
-            var now = new HashSet<(object, object)>(PairComparer.Instance);
-            for (int i = 0; i < all.Length; i++)
-                for (int j = i + 1; j < all.Length; j++)
-                {
-                    Collider2D a = all[i], b = all[j];
-                    if (a == null || b == null || !a.enabled || !b.enabled || (!a.isTrigger && !b.isTrigger) || a.gameObject == b.gameObject) continue;
-                    if (!Overlap(a.bounds, b.bounds, true)) continue;
-                    now.Add((a, b));
-                    if (!triggers2D.Contains((a, b))) Send2(a, b, "OnTriggerEnter2D");
-                    if (a != null && b != null) Send2(a, b, "OnTriggerStay2D");
-                }
-            EndPairs(triggers2D, now, "OnTriggerExit2D");
+            if (c is Collider c3)
+            {
+                trigger = c3.isTrigger;
+                box = c3.bounds;
+                return c3.enabled;
+            }
+            var c2 = (Collider2D)c;
+            trigger = c2.isTrigger;
+            box = c2.bounds;
+            return c2.enabled;
         }
 
-        // Pairs no longer overlapping get the exit message (only on live, active objects); then now becomes the state.
         static void EndPairs(HashSet<(object, object)> old, HashSet<(object, object)> now, string exit)
         {
             foreach (var p in old)

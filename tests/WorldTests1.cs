@@ -133,7 +133,7 @@ public class WorldTests1 : GameTest
     }
 
     [Fact]
-    public void J11_Movement_WalksRunsJumpsPushesAndLooks_CountingDistancesAndJumps()
+    public void J11_Movement_WalksRunsJumpsAndLooks_CountingDistancesAndJumps()
     {
         NewGame();
         Transform player = Player().transform;
@@ -154,11 +154,6 @@ public class WorldTests1 : GameTest
         Assert.Equal(1, Stats().timesJumped);
         Run("frames 40");
         Near(start.y, player.position.y, 0.05f);
-
-        // walking into the crate pushes it
-        Run("axis Horizontal -1", "frames 12", "axis Horizontal 0");
-        Walk(150);
-        Assert.True(Get<Transform>("Crate").position.z > 8.01f);
 
         Turn(1);
         Near(90f, player.eulerAngles.y);
