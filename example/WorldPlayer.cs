@@ -246,6 +246,7 @@ public static class WorldPlayer
         crafting.craftingInfoController = infoController;
         crafting.recipeTitleText = Text("RecipeTitle", info);
         crafting.productPlace = Place<IS_ItemPlace_CraftingProduct>("CraftProduct", info, craftingStorage);
+        crafting.productPlace.usingRestrictedItems = true;
         crafting.needsPlaces = new List<IS_ItemPlace_CraftingNeed>();
         crafting.notEnoughColors = new List<GameObject>();
         for (int i = 0; i < 6; i++)

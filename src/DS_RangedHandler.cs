@@ -72,13 +72,6 @@ public class DS_RangedHandler : MonoBehaviour
                 }
                 bulletsLeftText.text = loadedClips[currentWeaponID] + "/" + bulletsStorage.bulletsLeft[database.rangedWeapons[currentWeaponID].weapon.bulletType];
             }
-            else
-            {
-                if (bulletsLeftText.gameObject.activeSelf == true)
-                {
-                    bulletsLeftText.gameObject.SetActive(false);
-                }
-            }
             
             if (Input.GetButtonDown("Reload"))
             {
@@ -106,6 +99,10 @@ public class DS_RangedHandler : MonoBehaviour
             for (int i = 0; i < bulletsGraphics.Count; i++)
             {
                 bulletsGraphics[i].SetActive(false);
+            }
+            if (bulletsLeftText.gameObject.activeSelf == true)
+            {
+                bulletsLeftText.gameObject.SetActive(false);
             }
         }
     }

@@ -112,10 +112,10 @@ public class IS_ItemPlace : IS_InteractableMouse {
         if (itemID != -1)
         {
             GameObject spawned = Instantiate(storage.database.items[itemID].itemPrefab, ItemDropPosition.position, ItemDropPosition.rotation) as GameObject;
+            FindObjectOfType<GameStatistics>().itemsDropped++;
         }
         GetItem(-1);
         storage.UpdateStorage();
-        FindObjectOfType<GameStatistics>().itemsDropped++;
     }
 
     public void GetTexture()

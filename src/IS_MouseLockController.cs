@@ -30,6 +30,7 @@ public class IS_MouseLockController : MonoBehaviour
         {
             playerController.m_MouseLook.XSensitivity = originalXsensitivity;
             playerController.m_MouseLook.YSensitivity = originalYsensitivity;
+            playerController.SensivityEvent();
             
         }
 

@@ -90,6 +90,7 @@ public string mainMenuSceneName;
         }else{
                                     
                                     IS_MouseLockController.ExitTotalPause ();   //add
+                                    GameObject.FindGameObjectWithTag ("reklamy").GetComponent<showAD> ().CancelInvoke ("pause");
                                     inPause = false;
 
                                     if(inGameMenu_Load != null)

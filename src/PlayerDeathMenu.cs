@@ -24,6 +24,7 @@ public class PlayerDeathMenu : MonoBehaviour {
         Time.timeScale = 1f;
         joystick.GetComponent<RectTransform>().sizeDelta = new Vector2 (0,0);
         IS_MouseLockController.ExitTotalPause();
+        GameObject.FindGameObjectWithTag("reklamy").GetComponent<showAD>().CancelInvoke("pause");
         graphics.SetActive (false);
 		playerSpawner.Spawn ();
 	}

@@ -80,6 +80,8 @@ public class StartMenuTests : GameTest
         MouseLook look = Get<FirstPersonController>("PlayerController").m_MouseLook;
         Assert.Equal(50f, camera.farClipPlane);
         Assert.Equal(10f, look.XSensitivity);
+        Run("press OpenInventory", "frames 1", "press OpenInventory", "frames 1");
+        Assert.Equal(10f, look.XSensitivity);
 
         Run("press Open_Close_InGameMenu", "frames 30", "send InGameMenu Click_Options",
             "send Sensitivity set_value 3", "send LineOfSight set_value 2", "send InGameMenu backSettings");

@@ -68,6 +68,8 @@ public class WorldTests1 : GameTest
     public void J8_InGameMenu_ClosesTheInventory_StopsTimeAfterItsAd_AndReopensPlay()
     {
         NewGame();
+        Run("press Open_Close_InGameMenu", "frames 1", "press Open_Close_InGameMenu", "frames 40");
+        Assert.Equal(1f, Time.timeScale);   // a quick close cancels the ad's pause
         Inventory(true);
         Run("press Open_Close_InGameMenu", "frames 1");
         Assert.False(Get<IS_FullInventory>("FullInventory").isOpened);
@@ -191,6 +193,8 @@ public class WorldTests1 : GameTest
         Assert.Equal(new[] { 0, -1 }, new[] { Mouse(), Slot(36) });
         Click("Slot6");
         Assert.Equal(new[] { 2, 0 }, new[] { Mouse(), Slot(6) });
+        Click("Slot30", "Fire2");   // an empty slot drops nothing
+        Assert.Equal(0, Stats().itemsDropped);
 
         Run("mouse 650 420", "frames 1");
         Vector3 at = Get<Transform>("MouseItem").position;
@@ -224,6 +228,8 @@ public class WorldTests1 : GameTest
         Assert.Equal(0, melee.currentWeaponID);
         Assert.Equal("Hold_Axe(Clone)", hand.GetChild(0).name);
         Assert.True(Shown("Highlight1") && !Shown("Highlight0"));
+        Run("frames 1");
+        Assert.DoesNotContain("AmmoText", Screen());
 
         Run("send Hotbar Clicked_Select_03");
         Assert.True(hotbar.buildingController.isBuilding && !melee.inUsing);
@@ -265,12 +271,16 @@ public class WorldTests1 : GameTest
         Assert.Equal(new[] { 10, 13, 2 }, possibilities());
 
         IS_CraftingInfoController info = Get<IS_CraftingInfoController>("CraftingInfo");
+        Click("Slot3");
         Click("Possibility1");
         Run("frames 1");
         Assert.True(info.isOpening);
         Assert.Equal("Wooden block", Text("RecipeTitle"));
         Assert.Equal(new[] { 11, 11, -1 }, Enumerable.Range(0, 3).Select(i => Get<IS_ItemPlace>("CraftNeed" + i).itemID));
         Assert.False(Shown("NotEnough0") || Shown("NotEnough1"));
+        Click("CraftProduct");   // the apple on the mouse stays there
+        Assert.Equal(new[] { 1, 11, 0 }, new[] { Mouse(), Slot(12), Stats().itemsCrafted });
+        Click("Slot3");
         Click("CraftProduct");
         Assert.Equal(13, Mouse());
         Assert.Equal(new[] { -1, -1 }, new[] { Slot(12), Slot(13) });

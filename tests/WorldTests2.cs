@@ -66,6 +66,9 @@ public class WorldTests2 : GameTest
         Assert.InRange(Player.position.x, -0.1f, 0.1f);
         Assert.InRange(Player.position.z, -0.1f, 0.1f);
         Assert.Equal(1f, Player.position.y, 0.05f);   // standing on the ground
+
+        Run("send PlayerController ReceiveHit 150", "frames 1", "send Canvas_PlayerDeath Click_Respawn", "frames 40");
+        Assert.Equal(1f, Time.timeScale);   // a quick respawn cancels the ad's pause
     }
 
     [Fact]
