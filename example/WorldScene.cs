@@ -45,8 +45,6 @@ public static class WorldScene
         // saving and loading in game
         GameObject saveSystem = Obj("SaveSystem");
         IS_MainMenu mainMenu = saveSystem.AddComponent<IS_MainMenu>();
-        mainMenu.isNewGame = true;   // so a save names the world as LoadGame expects it
-        mainMenu.whatLevelLoad = sceneName.Replace("_NewGame", "");
         mainMenu.gameplay = gameplay;
         (mainMenu.itemDropsFinder = saveSystem.AddComponent<IS_ItemsDropsFinder>()).itemDrops = new List<IS_ItemDrop>();
         (mainMenu.physicalStoragesFinder = saveSystem.AddComponent<IS_PhysicalStoragesFinder>()).physicalStorages = new List<IS_ItemsStoragePhysical>();

@@ -30,7 +30,7 @@ public class AchievementsShowHandler : MonoBehaviour {
 	{
 		for(int i = 0; i < handler.achievements.Count; i++)
 		{
-			handler.achievements[i].unlocked = IS_SaveLoad.savedGame_01.achievements.unlocked[i];
+			handler.achievements[i].unlocked = IS_SaveLoad.savedGame_01 != null && IS_SaveLoad.savedGame_01.achievements.unlocked[i];
 		}
 		
 		achievementsMenu.SetActive(true);
@@ -43,7 +43,7 @@ public class AchievementsShowHandler : MonoBehaviour {
 	{
 		for(int i = 0; i < handler.achievements.Count; i++)
 		{
-			handler.achievements[i].unlocked = IS_SaveLoad.savedGame_02.achievements.unlocked[i];
+			handler.achievements[i].unlocked = IS_SaveLoad.savedGame_02 != null && IS_SaveLoad.savedGame_02.achievements.unlocked[i];
 		}
 		
 		achievementsMenu.SetActive(true);
@@ -56,7 +56,7 @@ public class AchievementsShowHandler : MonoBehaviour {
 	{
 		for(int i = 0; i < handler.achievements.Count; i++)
 		{
-			handler.achievements[i].unlocked = IS_SaveLoad.savedGame_03.achievements.unlocked[i];
+			handler.achievements[i].unlocked = IS_SaveLoad.savedGame_03 != null && IS_SaveLoad.savedGame_03.achievements.unlocked[i];
 		}
 		
 		achievementsMenu.SetActive(true);
@@ -69,7 +69,7 @@ public class AchievementsShowHandler : MonoBehaviour {
 	{
 		for(int i = 0; i < handler.achievements.Count; i++)
 		{
-			handler.achievements[i].unlocked = IS_SaveLoad.savedGame_04.achievements.unlocked[i];
+			handler.achievements[i].unlocked = IS_SaveLoad.savedGame_04 != null && IS_SaveLoad.savedGame_04.achievements.unlocked[i];
 		}
 		
 		achievementsMenu.SetActive(true);
@@ -82,7 +82,7 @@ public class AchievementsShowHandler : MonoBehaviour {
 	{
 		for(int i = 0; i < handler.achievements.Count; i++)
 		{
-			handler.achievements[i].unlocked = IS_SaveLoad.savedGame_05.achievements.unlocked[i];
+			handler.achievements[i].unlocked = IS_SaveLoad.savedGame_05 != null && IS_SaveLoad.savedGame_05.achievements.unlocked[i];
 		}
 		
 		achievementsMenu.SetActive(true);

@@ -200,9 +200,9 @@ public class DS_MeleeHandler : MonoBehaviour
                     }
                 }
             }
-        }
 
-        FindObjectOfType<GameStatistics>().hitsHitted += 1;
+            FindObjectOfType<GameStatistics>().hitsHitted += 1;
+        }
     }
 
     public float GetWeaponHitDamage(int receiverType)

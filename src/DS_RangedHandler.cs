@@ -218,9 +218,9 @@ public class DS_RangedHandler : MonoBehaviour
                     GameObject newObj3 = Instantiate(bulletMark, hit.point, Quaternion.FromToRotation(Vector3.up, hit.normal)) as GameObject;
                     Destroy(newObj3, 5f);
                 }
-
-                FindObjectOfType<GameStatistics>().shotsShooted += 1;
             }
+
+            FindObjectOfType<GameStatistics>().shotsShooted += 1;
         }
         else
         {

@@ -148,7 +148,7 @@ public class IS_MainMenu : MonoBehaviour {
 		if (isNewGame) {
 						IS_Game.current.worldID.worldName = whatLevelLoad;
 				} else {
-						IS_Game.current.worldID.worldName = Application.loadedLevelName;
+						IS_Game.current.worldID.worldName = Application.loadedLevelName.Replace ("_NewGame", "");
 				}
 
 		if(slotID == 1)

@@ -84,10 +84,10 @@ public class IS_MouseItem : MonoBehaviour {
 
         if(itemID!= -1){
             var droppedItem =  Instantiate(database.items[itemID].itemPrefab, itemDropPosition.position,itemDropPosition.rotation) as GameObject;
+
+            FindObjectOfType<GameStatistics>().itemsDropped++;
         }
         GetItem(-1); //Getting empty texture on the slot.
-
-        FindObjectOfType<GameStatistics>().itemsDropped++;
     }
 
 }

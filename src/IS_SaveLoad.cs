@@ -82,8 +82,14 @@ public static class IS_SaveLoad
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(Application.persistentDataPath + "/savedGame_01.gd", FileMode.Open);
-            IS_SaveLoad.savedGame_01 = (IS_Game)bf.Deserialize(file);
-            file.Close();
+            try
+            {
+                IS_SaveLoad.savedGame_01 = (IS_Game)bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
         }
     }
     public static void Load_Slot_02()
@@ -92,8 +98,14 @@ public static class IS_SaveLoad
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(Application.persistentDataPath + "/savedGame_02.gd", FileMode.Open);
-            IS_SaveLoad.savedGame_02 = (IS_Game)bf.Deserialize(file);
-            file.Close();
+            try
+            {
+                IS_SaveLoad.savedGame_02 = (IS_Game)bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
         }
     }
     public static void Load_Slot_03()
@@ -102,8 +114,14 @@ public static class IS_SaveLoad
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(Application.persistentDataPath + "/savedGame_03.gd", FileMode.Open);
-            IS_SaveLoad.savedGame_03 = (IS_Game)bf.Deserialize(file);
-            file.Close();
+            try
+            {
+                IS_SaveLoad.savedGame_03 = (IS_Game)bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
         }
     }
     public static void Load_Slot_04()
@@ -112,8 +130,14 @@ public static class IS_SaveLoad
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(Application.persistentDataPath + "/savedGame_04.gd", FileMode.Open);
-            IS_SaveLoad.savedGame_04 = (IS_Game)bf.Deserialize(file);
-            file.Close();
+            try
+            {
+                IS_SaveLoad.savedGame_04 = (IS_Game)bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
         }
     }
     public static void Load_Slot_05()
@@ -122,8 +146,14 @@ public static class IS_SaveLoad
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(Application.persistentDataPath + "/savedGame_05.gd", FileMode.Open);
-            IS_SaveLoad.savedGame_05 = (IS_Game)bf.Deserialize(file);
-            file.Close();
+            try
+            {
+                IS_SaveLoad.savedGame_05 = (IS_Game)bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
         }
     }
     public static void Load_Slot_StartGame()
@@ -132,8 +162,14 @@ public static class IS_SaveLoad
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(Application.persistentDataPath + "/temp_StartGame.gd", FileMode.Open);
-            IS_SaveLoad.temp_StartGame = (IS_Game)bf.Deserialize(file);
-            file.Close();
+            try
+            {
+                IS_SaveLoad.temp_StartGame = (IS_Game)bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
         }
     }
 
@@ -143,8 +179,14 @@ public static class IS_SaveLoad
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(Application.persistentDataPath + "/savedGames.gd", FileMode.Open);
-            IS_SaveLoad.savedGames = (List<IS_Game>)bf.Deserialize(file);
-            file.Close();
+            try
+            {
+                IS_SaveLoad.savedGames = (List<IS_Game>)bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
         }
     }
 

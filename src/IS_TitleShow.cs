@@ -68,6 +68,8 @@ public int visibleIndex = -1; //mouse pointing slot index. not -1 = mouse pointi
                     graphics.SetActive(true);
 
                     visibleIndex = i; //testing future use if needed like only one type or so.
+                } else {
+                    graphics.SetActive(false);
                 }
                 return;
             }

@@ -30,6 +30,10 @@ public class IS_VodaPisek : MonoBehaviour
     {
         if (other.tag == "Player")
         {
+            if (player == null)
+            {
+                playerSearch ();
+            }
 
             if (this.tag == "voda")
             {
@@ -49,13 +53,16 @@ public class IS_VodaPisek : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        if (playerController != null)
+        if (other.tag == "Player")
         {
-            playerController.m_WalkSpeed = 4f;
-            playerController.m_RunSpeed = 10f;                                              // navrácení rychlosti
+            if (playerController != null)
+            {
+                playerController.m_WalkSpeed = 4f;
+                playerController.m_RunSpeed = 10f;                                              // navrácení rychlosti
+            }
+            CancelInvoke ("Pisekdamage");
+            CancelInvoke ("PisekSpomaleni");                                                   // vsechny cyklicke funkce jsou zastaveny
         }
-        CancelInvoke ("Pisekdamage");
-        CancelInvoke ("PisekSpomaleni");                                                   // vsechny cyklicke funkce jsou zastaveny
     }
 
     void PisekSpomaleni ()                                                                 // invoke a fce pisek zpomaluje rychlost

@@ -57,7 +57,7 @@ public Text text_loadSlot_05;
     }
 
     public void Load_01(){
-        if(IS_SaveLoad.savedGame_01.gameStatistics.playerName != null){
+        if(IS_SaveLoad.savedGame_01 != null && IS_SaveLoad.savedGame_01.gameStatistics.playerName != null){
 
 
             IS_MouseLockController.ExitTotalPause ();     //tato funkce pauzy slouzi pro  denstvi zastaveni casu ve hre pri otevreni menu
@@ -70,7 +70,7 @@ public Text text_loadSlot_05;
 
     }
     public void Load_02(){
-        if(IS_SaveLoad.savedGame_02.gameStatistics.playerName != null){
+        if(IS_SaveLoad.savedGame_02 != null && IS_SaveLoad.savedGame_02.gameStatistics.playerName != null){
             
             IS_MouseLockController.ExitTotalPause ();     //tato funkce pauzy slouzi pro  denstvi zastaveni casu ve hre pri otevreni menu
             load_02 = true;
@@ -82,7 +82,7 @@ public Text text_loadSlot_05;
 
     }
     public void Load_03(){
-        if(IS_SaveLoad.savedGame_03.gameStatistics.playerName != null){
+        if(IS_SaveLoad.savedGame_03 != null && IS_SaveLoad.savedGame_03.gameStatistics.playerName != null){
             
             IS_MouseLockController.ExitTotalPause ();     //tato funkce pauzy slouzi pro  denstvi zastaveni casu ve hre pri otevreni menu
             load_03 = true;
@@ -94,7 +94,7 @@ public Text text_loadSlot_05;
 
     }
     public void Load_04(){
-        if(IS_SaveLoad.savedGame_04.gameStatistics.playerName != null){
+        if(IS_SaveLoad.savedGame_04 != null && IS_SaveLoad.savedGame_04.gameStatistics.playerName != null){
             
             IS_MouseLockController.ExitTotalPause ();     //tato funkce pauzy slouzi pro  denstvi zastaveni casu ve hre pri otevreni menu
             load_04 = true;
@@ -106,7 +106,7 @@ public Text text_loadSlot_05;
 
     }
     public void Load_05(){
-        if(IS_SaveLoad.savedGame_05.gameStatistics.playerName != null){
+        if(IS_SaveLoad.savedGame_05 != null && IS_SaveLoad.savedGame_05.gameStatistics.playerName != null){
             
             IS_MouseLockController.ExitTotalPause ();     //tato funkce pauzy slouzi pro  denstvi zastaveni casu ve hre pri otevreni menu
             load_05 = true;

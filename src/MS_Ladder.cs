@@ -107,10 +107,10 @@ public class MS_Ladder : MonoBehaviour
 
     public void InClimbing()
     {
-        // Yaw of the ladder relative to this object, in degrees; movX and movZ are its sine and
-        // cosine, since sin(90° - a) equals cos a. Example: at 0° movX is 0 and movZ is 1, so
-        // Horizontal input changes only hangOffsetX and the player slides along world x.
-        ledgeRot = ledgeTransform.rotation.eulerAngles.y - transform.rotation.eulerAngles.y;
+        // Yaw of the ladder in the world, in degrees; movX and movZ are its sine and cosine, since
+        // sin(90° - a) equals cos a. Example: at 0° movX is 0 and movZ is 1, so Horizontal input
+        // changes only hangOffsetX and the player slides along world x, along the ladder.
+        ledgeRot = ledgeTransform.rotation.eulerAngles.y;
         movX = Mathf.Sin(Mathf.Deg2Rad * ledgeRot);
         movZ = Mathf.Sin(Mathf.Deg2Rad * (90f - ledgeRot));
 

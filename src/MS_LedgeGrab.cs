@@ -117,8 +117,8 @@ public class MS_LedgeGrab : MonoBehaviour
 
     public void InHanging()
     {
-        // Yaw of the ledge relative to this object, as in MS_Ladder.InClimbing.
-        float ledgeRot = ledgeTransform.rotation.eulerAngles.y - transform.rotation.eulerAngles.y;
+        // Yaw of the ledge in the world, as in MS_Ladder.InClimbing.
+        float ledgeRot = ledgeTransform.rotation.eulerAngles.y;
         movX = Mathf.Sin(Mathf.Deg2Rad * ledgeRot);
         movZ = Mathf.Sin(Mathf.Deg2Rad * (90f - ledgeRot));
 

@@ -34,7 +34,6 @@ public class StartMenuHandler : MonoBehaviour {
 		if(Amazon){ Application.LoadLevel("StartMenu_amazon"); }
 
 		//save data
-		PlayerPrefs.DeleteAll ();
 		if(!PlayerPrefs.HasKey ("ad")){
 			PlayerPrefs.SetInt ("ad", 0);
 			PlayerPrefs.SetFloat ("sensitivity",2f);

@@ -78,10 +78,9 @@ public class UniversalSpawner : MonoBehaviour
                 maxSpawnDistanceZ = transform.localScale.z / 2;
                
 
-                // dayNightHandler must exist by now, or this line throws once the player is in
-                // range. Example: a multiplier of 4 with timeToSpawn 10 gives an attempt every 2.5
-                // seconds at night.
-                if (dayNightHandler.isNight)
+                // Without a day-night cycle it is always day. Example: a multiplier of 4 with
+                // timeToSpawn 10 gives an attempt every 2.5 seconds at night.
+                if (dayNightHandler != null && dayNightHandler.isNight)
                 {
                     timer += Time.deltaTime * speedAtNightMultiplier;
                 }

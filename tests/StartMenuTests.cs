@@ -66,6 +66,9 @@ public class StartMenuTests : GameTest
         Assert.All(Enumerable.Range(0, 10).Where(i => i != 7), i => Assert.True(Shown("Lock_" + i)));
         Run("send AchievementsList Click_Back");
         Assert.True(Shown("Panel_StartMenu"));
+
+        Run("send StartMenu Click_Achievements", "send AchievementsSlots Click_slot_01");   // never saved: all locked
+        Assert.All(Enumerable.Range(0, 10), i => Assert.True(Shown("Lock_" + i)));
     }
 
     [Fact]
@@ -90,6 +93,9 @@ public class StartMenuTests : GameTest
         Run("press Open_Close_InGameMenu", "frames 1");
         Assert.Equal(8f, look.XSensitivity);
         Assert.Equal(8f, look.YSensitivity);
+
+        Run("press Open_Close_InGameMenu", "frames 1", "send InGameMenu Click_MainMenu", "frames 2");
+        Assert.Equal(3f, Get<UnityEngine.UI.Slider>("Sensitivity").value);
     }
 
     [Fact]

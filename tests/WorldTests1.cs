@@ -58,9 +58,9 @@ public class WorldTests1 : GameTest
         Run("frames 20");
         Assert.True(IS_MouseLockController.isInGame);
         Assert.Equal(1f, Time.timeScale);
-        Assert.DoesNotContain("unityads", Log);
+        Assert.DoesNotContain(Log, l => l.StartsWith("[ads]"));
         Run("frames 10");
-        Assert.Single(Log, "unityads");
+        Assert.Single(Log, "[ads] AppLovin: showing full screen interstitial");   // the second game's ad: the next network
         Assert.Equal(1f, Time.timeScale);
     }
 
@@ -343,16 +343,21 @@ public class WorldTests1 : GameTest
         Assert.False(Exists("HitEffect(Clone)") || Exists("MissEffect(Clone)") || Exists("MuzzleFlash(Clone)"));
         Run("frames 15");
         Assert.False(Exists("BulletMark(Clone)"));
+
+        Run("axis Mouse Y 12", "frames 1", "axis Mouse Y 0", "frames 15", "send FirstPersonCharacter ClickedShoot", "frames 1");
+        Assert.Equal(3, Stats().shotsShooted);   // a shot at the sky counts too
     }
 
     [Fact]
     public void J19_Melee_HitsWhatIsInReachAfterTheDelay_AndWaitsBetweenHits()
     {
         NewGame();
+        Run("send Hotbar Clicked_Select_02", "send FirstPersonCharacter ClickedHit", "frames 40");
+        Assert.Equal(0, Stats().hitsHitted);   // a swing at the air hits nothing
         Turn(-1);
         Walk(155);
         AI_Character zombie = Get<AI_Character>("Zombie");
-        Run("send Hotbar Clicked_Select_02", "send FirstPersonCharacter ClickedHit", "frames 10");
+        Run("send FirstPersonCharacter ClickedHit", "frames 10");
         Assert.Equal(100f, zombie.health);
         Run("frames 10");
         Assert.Equal(65f, zombie.health);

@@ -207,6 +207,11 @@ public class WorldTests2 : GameTest
         float down = y + up - Player.position.y;
         Assert.True(up > 1f);
         Assert.Equal(up, down, 0.1f);
+        Vector3 before = Player.position;
+        Run("axis Vertical 0", "axis Horizontal 1", "frames 20", "axis Horizontal 0");   // along the ladder
+        Assert.True(Mathf.Abs(Player.position.x - before.x) > 0.3f);
+        Assert.Equal(before.z, Player.position.z, 0.01f);
+        Run("axis Vertical -1");
         Run("frames 150");
         Assert.Equal(1f, Player.position.y, 0.05f);
     }

@@ -201,7 +201,10 @@ namespace UnityStandardAssets.Characters.FirstPerson
                     PlayJumpSound();
                     m_Jump = false;
                     m_Jumping = true;
-                    gameStats.timesJumped += 1;
+                    if (gameStats != null)
+                    {
+                        gameStats.timesJumped += 1;
+                    }
                 }
             }
 			else if(!isHanging && !isClimbing)
