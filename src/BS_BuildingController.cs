@@ -37,7 +37,7 @@ public class BS_BuildingController : MonoBehaviour
 
         if (Physics.Raycast(transform.position, forward, out hit, maxRaycastDistance, layerMask))
         {
-            GameObject newObj = Instantiate(database.prefabsReal[currentID], hit.point, Quaternion.identity) as GameObject;
+            GameObject newObj = Instantiate(database.prefabsReal[currentID], hit.point, Quaternion.identity);
             newObj.GetComponent<BS_Buildable>().buildableID = currentID;
 
             FindObjectOfType<GameStatistics>().buildablesBuilded += 1;

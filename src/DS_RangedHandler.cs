@@ -193,7 +193,7 @@ public class DS_RangedHandler : MonoBehaviour
                 audioSource.Play();
             }
 
-            GameObject newObj = Instantiate(database.rangedWeapons[currentWeaponID].muzzleEffect, database.rangedWeapons[currentWeaponID].weapon.muzzlePosition.position, database.rangedWeapons[currentWeaponID].weapon.muzzlePosition.rotation) as GameObject;
+            GameObject newObj = Instantiate(database.rangedWeapons[currentWeaponID].muzzleEffect, database.rangedWeapons[currentWeaponID].weapon.muzzlePosition.position, database.rangedWeapons[currentWeaponID].weapon.muzzlePosition.rotation);
             newObj.transform.parent = HandsAnimator.transform;
             HandsAnimator.SetBool(animName, true);
             setToFalse = true;
@@ -210,12 +210,12 @@ public class DS_RangedHandler : MonoBehaviour
                 {
                     receiver.ChacterTakeDamage(GetWeaponHitDamage(hit.distance, receiver.type));
 
-                    GameObject newObj2 = Instantiate(database.rangedWeapons[currentWeaponID].hitEffect, hit.point, Quaternion.FromToRotation(Vector3.forward, hit.normal)) as GameObject;
+                    GameObject newObj2 = Instantiate(database.rangedWeapons[currentWeaponID].hitEffect, hit.point, Quaternion.FromToRotation(Vector3.forward, hit.normal));
                 }
                 else
                 {
-                    GameObject newObj2 = Instantiate(database.rangedWeapons[currentWeaponID].missEffect, hit.point, Quaternion.FromToRotation(Vector3.forward, hit.normal)) as GameObject;
-                    GameObject newObj3 = Instantiate(bulletMark, hit.point, Quaternion.FromToRotation(Vector3.up, hit.normal)) as GameObject;
+                    GameObject newObj2 = Instantiate(database.rangedWeapons[currentWeaponID].missEffect, hit.point, Quaternion.FromToRotation(Vector3.forward, hit.normal));
+                    GameObject newObj3 = Instantiate(bulletMark, hit.point, Quaternion.FromToRotation(Vector3.up, hit.normal));
                     Destroy(newObj3, 5f);
                 }
             }

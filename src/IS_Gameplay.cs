@@ -66,7 +66,7 @@ public class IS_Gameplay : MonoBehaviour {
 		for (int i=0; i<IS_Game.current.AIs.Count; i++) {
 			Quaternion rotation1 = new Quaternion ();
 			rotation1.eulerAngles = new Vector3 (IS_Game.current.AIs[i].rotX, IS_Game.current.AIs[i].rotY, IS_Game.current.AIs[i].rotZ); 
-			GameObject temp_object = Instantiate (aisPrefabs[IS_Game.current.AIs[i].aiID],new Vector3(IS_Game.current.AIs[i].posX, IS_Game.current.AIs[i].posY, IS_Game.current.AIs[i].posZ),rotation1) as GameObject;
+			GameObject temp_object = Instantiate (aisPrefabs[IS_Game.current.AIs[i].aiID],new Vector3(IS_Game.current.AIs[i].posX, IS_Game.current.AIs[i].posY, IS_Game.current.AIs[i].posZ),rotation1);
 			temp_object.GetComponent<AI_Character> ().health = IS_Game.current.AIs [i].health;
 			temp_object.GetComponent<AI_Character> ().characterID = IS_Game.current.AIs [i].aiID;
 		}
@@ -76,7 +76,7 @@ public class IS_Gameplay : MonoBehaviour {
 		for (int i=0; i<IS_Game.current.players.Count; i++) {
 			Quaternion rotation1 = new Quaternion ();
 			rotation1.eulerAngles = new Vector3 (IS_Game.current.players[i].rotX, IS_Game.current.players[i].rotY, IS_Game.current.players[i].rotZ); 
-			GameObject temp_object = Instantiate (playersPrefabs[IS_Game.current.players[i].playerID]) as GameObject;
+			GameObject temp_object = Instantiate (playersPrefabs[IS_Game.current.players[i].playerID]);
 			temp_object.GetComponentInChildren<IS_PlayerAndInventory> ().player.transform.rotation = rotation1;
 			temp_object.GetComponentInChildren<IS_PlayerAndInventory> ().player.transform.position = new Vector3 (IS_Game.current.players [i].posX, IS_Game.current.players [i].posY, IS_Game.current.players [i].posZ);
 			temp_object.GetComponentInChildren<IS_PlayerAndInventory> ().player.GetComponent<DS_Player> ().health = IS_Game.current.players [i].health;
@@ -94,7 +94,7 @@ public class IS_Gameplay : MonoBehaviour {
 		for (int i=0; i<IS_Game.current.itemDrops.Count; i++) {
 			Quaternion rotation1 = new Quaternion ();
 			rotation1.eulerAngles = new Vector3 (IS_Game.current.itemDrops[i].rotX, IS_Game.current.itemDrops[i].rotY, IS_Game.current.itemDrops[i].rotZ); 
-			GameObject temp_object = Instantiate (inventoryStorage.database.items[IS_Game.current.itemDrops[i].itemID].itemPrefab,new Vector3(IS_Game.current.itemDrops[i].posX, IS_Game.current.itemDrops[i].posY, IS_Game.current.itemDrops[i].posZ),rotation1) as GameObject;
+			GameObject temp_object = Instantiate (inventoryStorage.database.items[IS_Game.current.itemDrops[i].itemID].itemPrefab,new Vector3(IS_Game.current.itemDrops[i].posX, IS_Game.current.itemDrops[i].posY, IS_Game.current.itemDrops[i].posZ),rotation1);
 			temp_object.GetComponent<IS_ItemDrop> ().itemID = IS_Game.current.itemDrops [i].itemID;
 			temp_object.GetComponent<IS_ItemDrop> ().UpdateGraphics ();
 		}
@@ -102,7 +102,7 @@ public class IS_Gameplay : MonoBehaviour {
 		for (int i=0; i<IS_Game.current.physicalStorages.Count; i++) {
 			Quaternion rotation1 = new Quaternion ();
 			rotation1.eulerAngles = new Vector3 (IS_Game.current.physicalStorages[i].rotX, IS_Game.current.physicalStorages[i].rotY, IS_Game.current.physicalStorages[i].rotZ); 
-			GameObject temp_object = Instantiate (physicalStoragePrefab,new Vector3(IS_Game.current.physicalStorages[i].posX, IS_Game.current.physicalStorages[i].posY, IS_Game.current.physicalStorages[i].posZ),rotation1) as GameObject;
+			GameObject temp_object = Instantiate (physicalStoragePrefab,new Vector3(IS_Game.current.physicalStorages[i].posX, IS_Game.current.physicalStorages[i].posY, IS_Game.current.physicalStorages[i].posZ),rotation1);
 			temp_object.GetComponent<IS_ItemsStoragePhysical> ().itemsIDs = IS_Game.current.physicalStorages [i].itemsIDs;
 			temp_object.GetComponent<IS_ItemsStoragePhysical> ().storageLookType = IS_Game.current.physicalStorages [i].storageLookType;
 			temp_object.GetComponent<IS_ItemsStoragePhysical> ().storageType = IS_Game.current.physicalStorages [i].storageType;
@@ -113,7 +113,7 @@ public class IS_Gameplay : MonoBehaviour {
 		for (int i=0; i<IS_Game.current.buildables.Count; i++) {
 			Quaternion rotation1 = new Quaternion ();
 			rotation1.eulerAngles = new Vector3 (IS_Game.current.buildables[i].rotX, IS_Game.current.buildables[i].rotY, IS_Game.current.buildables[i].rotZ); 
-			GameObject temp_object = Instantiate (buildablesDatabase.prefabsReal[IS_Game.current.buildables[i].buildableID],new Vector3(IS_Game.current.buildables[i].posX, IS_Game.current.buildables[i].posY, IS_Game.current.buildables[i].posZ),rotation1) as GameObject;
+			GameObject temp_object = Instantiate (buildablesDatabase.prefabsReal[IS_Game.current.buildables[i].buildableID],new Vector3(IS_Game.current.buildables[i].posX, IS_Game.current.buildables[i].posY, IS_Game.current.buildables[i].posZ),rotation1);
 			temp_object.GetComponent<BS_Buildable>().buildableID = IS_Game.current.buildables[i].buildableID;
 		}
 

@@ -173,7 +173,7 @@ public class IS_Inventory : MonoBehaviour {
         }
         if (storage.itemPlaces[currentSelected].itemID >= 0)
         {
-            currentHandItem = Instantiate(storage.database.items[storage.itemPlaces[currentSelected].itemID].itemHoldPrefab, handItemPlace.position, handItemPlace.rotation) as GameObject;
+            currentHandItem = Instantiate(storage.database.items[storage.itemPlaces[currentSelected].itemID].itemHoldPrefab, handItemPlace.position, handItemPlace.rotation);
             currentHandItem.transform.parent = handItemPlace;
         }
     }

@@ -111,7 +111,7 @@ public class IS_ItemPlace : IS_InteractableMouse {
 
         if (itemID != -1)
         {
-            GameObject spawned = Instantiate(storage.database.items[itemID].itemPrefab, ItemDropPosition.position, ItemDropPosition.rotation) as GameObject;
+            GameObject spawned = Instantiate(storage.database.items[itemID].itemPrefab, ItemDropPosition.position, ItemDropPosition.rotation);
             FindObjectOfType<GameStatistics>().itemsDropped++;
         }
         GetItem(-1);

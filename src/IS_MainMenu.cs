@@ -192,23 +192,23 @@ public class IS_MainMenu : MonoBehaviour {
 		if(slotID == 1){
 			IS_SaveLoad.Load_Slot_01();
 			IS_Game.current = IS_SaveLoad.savedGame_01;
-			Application.LoadLevel (IS_Game.current.worldID.worldName.ToString ()+"_NewGame");}
+			Application.LoadLevel (IS_Game.current.worldID.worldName+"_NewGame");}
 		else if(slotID == 2){
 			IS_SaveLoad.Load_Slot_02();
 			IS_Game.current = IS_SaveLoad.savedGame_02;
-			Application.LoadLevel (IS_Game.current.worldID.worldName.ToString () + "_NewGame");}
+			Application.LoadLevel (IS_Game.current.worldID.worldName + "_NewGame");}
 		else if(slotID == 3){
 			IS_SaveLoad.Load_Slot_03();
 			IS_Game.current = IS_SaveLoad.savedGame_03;
-			Application.LoadLevel (IS_Game.current.worldID.worldName.ToString () + "_NewGame");}
+			Application.LoadLevel (IS_Game.current.worldID.worldName + "_NewGame");}
 		else if(slotID == 4){
 			IS_SaveLoad.Load_Slot_04();
 			IS_Game.current = IS_SaveLoad.savedGame_04;
-			Application.LoadLevel (IS_Game.current.worldID.worldName.ToString () + "_NewGame");}
+			Application.LoadLevel (IS_Game.current.worldID.worldName + "_NewGame");}
 		else if(slotID == 5){
 			IS_SaveLoad.Load_Slot_05();
 			IS_Game.current = IS_SaveLoad.savedGame_05;
-			Application.LoadLevel (IS_Game.current.worldID.worldName.ToString () + "_NewGame");}
+			Application.LoadLevel (IS_Game.current.worldID.worldName + "_NewGame");}
 
 	}
 }
