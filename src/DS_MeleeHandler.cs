@@ -150,7 +150,7 @@ public class DS_MeleeHandler : MonoBehaviour
                     hitEffect = database.meleeWeapons[currentWeaponID].hitEffect;
                 }
 
-                GameObject newObj = Instantiate(hitEffect, hit.point, Quaternion.FromToRotation(Vector3.forward, hit.normal));
+                Instantiate(hitEffect, hit.point, Quaternion.FromToRotation(Vector3.forward, hit.normal));
 
                 if (currentWeaponID == -1)
                 {
@@ -181,7 +181,7 @@ public class DS_MeleeHandler : MonoBehaviour
                     hitEffect = database.meleeWeapons[currentWeaponID].missEffect;
                 }
 
-                GameObject newObj = Instantiate(hitEffect, hit.point, Quaternion.FromToRotation(Vector3.forward, hit.normal));
+                Instantiate(hitEffect, hit.point, Quaternion.FromToRotation(Vector3.forward, hit.normal));
 
                 if (currentWeaponID == -1)
                 {

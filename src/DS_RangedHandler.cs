@@ -210,11 +210,11 @@ public class DS_RangedHandler : MonoBehaviour
                 {
                     receiver.ChacterTakeDamage(GetWeaponHitDamage(hit.distance, receiver.type));
 
-                    GameObject newObj2 = Instantiate(database.rangedWeapons[currentWeaponID].hitEffect, hit.point, Quaternion.FromToRotation(Vector3.forward, hit.normal));
+                    Instantiate(database.rangedWeapons[currentWeaponID].hitEffect, hit.point, Quaternion.FromToRotation(Vector3.forward, hit.normal));
                 }
                 else
                 {
-                    GameObject newObj2 = Instantiate(database.rangedWeapons[currentWeaponID].missEffect, hit.point, Quaternion.FromToRotation(Vector3.forward, hit.normal));
+                    Instantiate(database.rangedWeapons[currentWeaponID].missEffect, hit.point, Quaternion.FromToRotation(Vector3.forward, hit.normal));
                     GameObject newObj3 = Instantiate(bulletMark, hit.point, Quaternion.FromToRotation(Vector3.up, hit.normal));
                     Destroy(newObj3, 5f);
                 }

@@ -71,8 +71,6 @@ public class IS_Gameplay : MonoBehaviour {
 			temp_object.GetComponent<AI_Character> ().characterID = IS_Game.current.AIs [i].aiID;
 		}
 
-		GameObject temp_charCont;
-
 		for (int i=0; i<IS_Game.current.players.Count; i++) {
 			Quaternion rotation1 = new Quaternion ();
 			rotation1.eulerAngles = new Vector3 (IS_Game.current.players[i].rotX, IS_Game.current.players[i].rotY, IS_Game.current.players[i].rotZ); 
@@ -83,9 +81,8 @@ public class IS_Gameplay : MonoBehaviour {
 			temp_object.GetComponentInChildren<IS_PlayerAndInventory> ().player.GetComponent<DS_Player> ().characterID = IS_Game.current.players [i].playerID;
 			tempPlayer = temp_object;
 		}
-		temp_charCont = tempPlayer;
 		FindObjectOfType<WS_DayNightCycle> ().GetComponent<WS_DayNightCycle> ().currentTime = IS_Game.current.daytime.daytime;
-		inventoryStorage = temp_charCont.GetComponentInChildren<IS_PlayerAndInventory> ().inventoryStorage;
+		inventoryStorage = tempPlayer.GetComponentInChildren<IS_PlayerAndInventory> ().inventoryStorage;
 
 		for (int i=0; i<inventoryStorage.itemPlaces.Count;i++) {
 			inventoryStorage.itemPlaces[i].GetItem (IS_Game.current.inventoryStorage.itemsIDs[i]);
@@ -117,7 +114,7 @@ public class IS_Gameplay : MonoBehaviour {
 			temp_object.GetComponent<BS_Buildable>().buildableID = IS_Game.current.buildables[i].buildableID;
 		}
 
-		playerStats = temp_charCont.GetComponentInChildren<IS_PlayerAndInventory> ().player.GetComponent<DS_Player>();
+		playerStats = tempPlayer.GetComponentInChildren<IS_PlayerAndInventory> ().player.GetComponent<DS_Player>();
 
 		playerStats.health = IS_Game.current.playerStats.health;
 		playerStats.hunger = IS_Game.current.playerStats.hunger;
@@ -147,8 +144,8 @@ public class IS_Gameplay : MonoBehaviour {
 		gameStatistics.timePlayed= IS_Game.current.gameStatistics.timePlayed;
 		gameStatistics.playerName= IS_Game.current.gameStatistics.playerName;
 
-		bulletsLoaded = temp_charCont.GetComponentInChildren<IS_PlayerAndInventory>().player.GetComponentInChildren<DS_RangedHandler> ();
-		bulletsStorage = temp_charCont.GetComponentInChildren<IS_PlayerAndInventory>().player.GetComponentInChildren<DS_BulletsStorage> ();
+		bulletsLoaded = tempPlayer.GetComponentInChildren<IS_PlayerAndInventory>().player.GetComponentInChildren<DS_RangedHandler> ();
+		bulletsStorage = tempPlayer.GetComponentInChildren<IS_PlayerAndInventory>().player.GetComponentInChildren<DS_BulletsStorage> ();
 
 		for (int i=0; i<bulletsLoaded.loadedClips.Count; i++) {
 			bulletsLoaded.loadedClips[i] = IS_Game.current.bullets.bulletsLoaded[i];

@@ -57,9 +57,7 @@ public class IS_ItemPlace : IS_InteractableMouse {
             {
                 clickOnlyOneTime = true;
 
-                int temp = 0;
-
-                temp = itemID;
+                int temp = itemID;
                 GetItem(storage.database.mouseItem.itemID);
 
                 storage.database.mouseItem.GetItem(temp);
@@ -111,7 +109,7 @@ public class IS_ItemPlace : IS_InteractableMouse {
 
         if (itemID != -1)
         {
-            GameObject spawned = Instantiate(storage.database.items[itemID].itemPrefab, ItemDropPosition.position, ItemDropPosition.rotation);
+            Instantiate(storage.database.items[itemID].itemPrefab, ItemDropPosition.position, ItemDropPosition.rotation);
             FindObjectOfType<GameStatistics>().itemsDropped++;
         }
         GetItem(-1);

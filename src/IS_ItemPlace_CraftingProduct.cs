@@ -11,9 +11,7 @@ public class IS_ItemPlace_CraftingProduct : IS_ItemPlace {
         {
             clickOnlyOneTime = true;
 
-            int temp = 0;
-
-            temp = itemID;
+            int temp = itemID;
             GetItem(storage.database.mouseItem.itemID);
 
             storage.database.mouseItem.GetItem(temp);

@@ -83,7 +83,7 @@ public class IS_MouseItem : MonoBehaviour {
         Transform itemDropPosition = GameObject.Find("ItemDropPosition").transform;
 
         if(itemID!= -1){
-            var droppedItem =  Instantiate(database.items[itemID].itemPrefab, itemDropPosition.position,itemDropPosition.rotation);
+            Instantiate(database.items[itemID].itemPrefab, itemDropPosition.position,itemDropPosition.rotation);
 
             FindObjectOfType<GameStatistics>().itemsDropped++;
         }

@@ -122,7 +122,7 @@ public class UniversalSpawner : MonoBehaviour
             // prefab of scale 2 appears 2 units up.
             pickedPositon.y += elements[randUnit].transform.lossyScale.y;
 
-            GameObject unit = Instantiate(elements[randUnit], pickedPositon, Quaternion.identity);
+            Instantiate(elements[randUnit], pickedPositon, Quaternion.identity);
         }
         else
         {
