@@ -215,8 +215,8 @@ public class DS_RangedHandler : MonoBehaviour
                 else
                 {
                     Instantiate(database.rangedWeapons[currentWeaponID].missEffect, hit.point, Quaternion.FromToRotation(Vector3.forward, hit.normal));
-                    GameObject newObj3 = Instantiate(bulletMark, hit.point, Quaternion.FromToRotation(Vector3.up, hit.normal));
-                    Destroy(newObj3, 5f);
+                    GameObject mark = Instantiate(bulletMark, hit.point, Quaternion.FromToRotation(Vector3.up, hit.normal));
+                    Destroy(mark, 5f);
                 }
             }
 

@@ -51,11 +51,11 @@ public class IS_ItemPicker : MonoBehaviour {
 			RaycastHit hit;
 			if (Physics.Raycast(transform.position, fwd, out hit, 15, layerMask))
 			{
-				IS_ItemDrop test = hit.transform.GetComponent<IS_ItemDrop>();
-				if (test != null)
+				IS_ItemDrop itemDrop = hit.transform.GetComponent<IS_ItemDrop>();
+				if (itemDrop != null)
 				{
 					pickItemText.gameObject.SetActive (true);
-					pickItemText.text = "Press Pick to pickup " + storage.database.items [test.itemID].title;
+					pickItemText.text = "Press Pick to pickup " + storage.database.items [itemDrop.itemID].title;
 					tlacitko.SetActive (true);
 					break;
 				}
@@ -69,8 +69,8 @@ public class IS_ItemPicker : MonoBehaviour {
         RaycastHit hit;
         if (Physics.Raycast(transform.position, fwd, out hit, 20, layerMask))
         {
-            IS_ItemDrop test = hit.transform.GetComponent<IS_ItemDrop>();
-            if (test != null)
+            IS_ItemDrop itemDrop = hit.transform.GetComponent<IS_ItemDrop>();
+            if (itemDrop != null)
             {
                 for (int x = 0; x < itemsInReach.Count; x++)
                 {

@@ -100,16 +100,16 @@ public class PlayerSpawner : MonoBehaviour
 
         // The int overload excludes the upper bound, so this gives an index from 0 to Count-1; an
         // empty list makes the indexing below throw.
-        int rCon = UnityEngine.Random.Range(0, startItemsSets.Count);
+        int randomSet = UnityEngine.Random.Range(0, startItemsSets.Count);
 
         // Only slots 0 to 36 are written, so ids past the 37th are dropped. The next loop passes
         // -1 to every slot after the set; for example, a 5-item set clears slots 5 to 36.
-        for (int i = 0; i < startItemsSets[rCon].startItems.Count && i < 37; i++)
+        for (int i = 0; i < startItemsSets[randomSet].startItems.Count && i < 37; i++)
         {
-            playerInventory.storage.itemPlaces[i].GetItem(startItemsSets[rCon].startItems[i]);
+            playerInventory.storage.itemPlaces[i].GetItem(startItemsSets[randomSet].startItems[i]);
         }
 
-        for (int i = startItemsSets[rCon].startItems.Count; i < 37; i++)
+        for (int i = startItemsSets[randomSet].startItems.Count; i < 37; i++)
         {
             playerInventory.storage.itemPlaces[i].GetItem(-1);
         }

@@ -29,22 +29,22 @@ public class showAD : MonoBehaviour
     {
 		
 		
-		int think = PlayerPrefs.GetInt("ad");
-		if(think==0)
+		int adIndex = PlayerPrefs.GetInt("ad");
+		if(adIndex==0)
 		{
-			reklamy[think].GetComponent<UnityAdsPlay>().ShowUnityAd();
+			reklamy[adIndex].GetComponent<UnityAdsPlay>().ShowUnityAd();
 		}
 		
 		else
-			if(think==1)
+			if(adIndex==1)
 		{
-			reklamy[think].GetComponent<Applovin_example>().showAddFullScreen();
+			reklamy[adIndex].GetComponent<Applovin_example>().showAddFullScreen();
 		}
 		
 		else
-			if(think==2)
+			if(adIndex==2)
 		{
-			reklamy[think].GetComponent<ChartBoostC>().ShowCharboostAd();
+			reklamy[adIndex].GetComponent<ChartBoostC>().ShowCharboostAd();
 		}
 
 
@@ -52,16 +52,16 @@ public class showAD : MonoBehaviour
 
 		
 		
-		think++;
+		adIndex++;
 		
 		
-		if(think>2)
+		if(adIndex>2)
 		{
-			think=0;
+			adIndex=0;
 		}
 		
 		
-		PlayerPrefs.SetInt("ad",think);
+		PlayerPrefs.SetInt("ad",adIndex);
 		
 
 

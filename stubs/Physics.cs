@@ -259,8 +259,8 @@ namespace UnityEngine
                     if (!Shape(a, out bool triggerA, out Bounds boxA) || !Shape(b, out bool triggerB, out Bounds boxB)) continue;
                     if ((!triggerA && !triggerB) || !Overlap(boxA, boxB, suffix != "")) continue;
                     now.Add((a, b));
-                    if (!was.Contains((a, b))) Send2(a, b, "OnTriggerEnter" + suffix);
-                    if (a != null && b != null) Send2(a, b, "OnTriggerStay" + suffix);
+                    if (!was.Contains((a, b))) SendBoth(a, b, "OnTriggerEnter" + suffix);
+                    if (a != null && b != null) SendBoth(a, b, "OnTriggerStay" + suffix);
                 }
             EndPairs(was, now, "OnTriggerExit" + suffix);
         }
@@ -268,16 +268,16 @@ namespace UnityEngine
         // Whether the collider is on, with its trigger flag and box.
         static bool Shape(Component c, out bool trigger, out Bounds box)
         {
-            if (c is Collider c3)
+            if (c is Collider collider)
             {
-                trigger = c3.isTrigger;
-                box = c3.bounds;
-                return c3.enabled;
+                trigger = collider.isTrigger;
+                box = collider.bounds;
+                return collider.enabled;
             }
-            var c2 = (Collider2D)c;
-            trigger = c2.isTrigger;
-            box = c2.bounds;
-            return c2.enabled;
+            var collider2D = (Collider2D)c;
+            trigger = collider2D.isTrigger;
+            box = collider2D.bounds;
+            return collider2D.enabled;
         }
 
         static void EndPairs(HashSet<(object, object)> old, HashSet<(object, object)> now, string exit)
@@ -287,14 +287,14 @@ namespace UnityEngine
                 if (now.Contains(p)) continue;
                 Component a = (Component)p.Item1, b = (Component)p.Item2;
                 if (a == null || b == null) continue;   // destroyed: just drop the pair
-                Send2(a, b, exit);
+                SendBoth(a, b, exit);
             }
             old.Clear();
             old.UnionWith(now);
         }
 
         // Each object gets the message with the other's collider.
-        static void Send2(Component a, Component b, string message)
+        static void SendBoth(Component a, Component b, string message)
         {
             if (a != null && a.gameObject.activeInHierarchy)
                 a.gameObject.SendMessage(message, b, SendMessageOptions.DontRequireReceiver);
