@@ -9,7 +9,7 @@ using Xunit;
 
 // A world's jobs for the player J7-J22, then the rules they rest on: crafting, reloading, ranged
 // damage, consumables, restricted slots, a full inventory and the save/load round trip.
-public class WorldTests1 : GameTest
+public class PlayerTests : GameTest
 {
     static readonly string[] StartForest = { "send StartMenu Click_NewGame", "type NameInput Bob", "frames 1",
         "send StartMenu Click_EnteredName", "send StartMenu StartNewGame_ForestWorld" };
@@ -398,7 +398,7 @@ public class WorldTests1 : GameTest
     {
         NewGame();
         DS_Player player = Player();
-        Assert.Equal(0f, Stats().healthLost);   // issue 7: no -100 in the first frame
+        Assert.Equal(0f, Stats().healthLost);   // no loss of -100 counted in the first frame
         Assert.True(player.hunger < 100f && player.hydration < 100f && Stats().hungerLost > 0f);
         Assert.Contains("HungerText: " + (int)player.hunger, Screen());
 

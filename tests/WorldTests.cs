@@ -8,7 +8,7 @@ using Xunit;
 
 // A world's jobs J23-J36, then the rules they rest on: enemy damage types, collision damage,
 // PlayerSpawner's start set and ground, the day and night wrap and speeds, CalcTemperature.
-public class WorldTests2 : GameTest
+public class WorldTests : GameTest
 {
     Transform Player { get { return Get<Transform>("PlayerController"); } }
     DS_Player Stats { get { return Get<DS_Player>("PlayerController"); } }
