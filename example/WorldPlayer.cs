@@ -13,7 +13,7 @@ using static SceneKit;
 public static class WorldPlayer
 {
     public const int IgnoreRaycast = 2, PlayerLayer = 8, GroundLayer = 9, WallLayer = 10;
-    public const int Rays = ~(1 << IgnoreRaycast);
+    public const int Rays = Physics.DefaultRaycastLayers;
 
     public static GameObject Build(List<itemUnit> items)
     {

@@ -163,8 +163,8 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-        public const int IgnoreRaycastLayer = 2;
-        public const int DefaultRaycastLayers = ~(1 << IgnoreRaycastLayer);
+        public const int IgnoreRaycastLayer = 1 << 2;
+        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
 
         // Pairs of colliders touching at the end of the last step (unordered, by reference).
         static readonly HashSet<(object, object)> triggers = new HashSet<(object, object)>(PairComparer.Instance);
