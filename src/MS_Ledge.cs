@@ -1,5 +1,6 @@
 /*
- * Component with empty Start and Update; attaching it adds no behaviour.
+ * Marks a trigger as a ledge: MS_LedgeGrab grabs only triggers that carry this component. Its
+ * Start and Update are empty.
  */
 using UnityEngine;
 
